@@ -38,13 +38,13 @@ namespace Utils.Tests
         private Dictionary<string, int> _values = new Dictionary<string, int> { { "a", 0 }, { "b", 0 } };
         private UndoManager _manager = new UndoManager();
 
-        private void _step(params int[] newA)
+        /// <summary>
+        /// One step of two events: "a" set to the given value and "b" counted up.
+        /// </summary>
+        private void _step(int a)
         {
             _manager.NewStep();
-            foreach (int a in newA)
-            {
-                _manager.AddEvent(new SetValueEvent(_values, "a", a));
-            }
+            _manager.AddEvent(new SetValueEvent(_values, "a", a));
             _manager.AddEvent(new SetValueEvent(_values, "b", _values["b"] + 1));
         }
 
