@@ -55,7 +55,8 @@ namespace Example
             }
             settings.RunCount++;
 
-            string logPath = Path.Combine(GeneralUtils.GetExeDir(), "example.log");
+            string exeDir = GeneralUtils.GetExeDir();
+            string logPath = Path.Combine(exeDir, "example.log");
             using (ThreadLogFile log = new ThreadLogFile(logPath, true))
             {
                 log.WriteLine(DateTime.Now + " 起動 " + settings.RunCount);
@@ -71,7 +72,7 @@ namespace Example
             undo.Redo();
             Console.WriteLine("Redo: text is " + text[0]);
 
-            string file = FileUtils.OpenFileDlg(GeneralUtils.GetExeDir(), null, null, "All files|*.*");
+            string file = FileUtils.OpenFileDlg(exeDir, null, null, "All files|*.*");
             if (string.IsNullOrEmpty(file))
             {
                 GeneralUtils.ShowErrorMessage("No file was chosen.");

@@ -58,25 +58,20 @@ namespace Utils.Tests
             HashSet<string> expected = new HashSet<string>();
             for (int t = 0; t < 4; t++)
             {
-                int id = t;
+                List<string> lines = new List<string>();
                 for (int i = 0; i < 20000; i++)
                 {
-                    expected.Add("スレッド" + id + " 行" + i);
+                    lines.Add("スレッド" + t + " 行" + i);
                 }
-                threads.Add(new Thread(() =>
-                {
-                    for (int i = 0; i < 20000; i++)
-                    {
-                        log.WriteLine("スレッド" + id + " 行" + i);
-                    }
-                }));
+                expected.UnionWith(lines);
+                threads.Add(new Thread(() => lines.ForEach(log.WriteLine)));
             }
             threads.ForEach(th => th.Start());
             threads.ForEach(th => th.Join());
             log.Dispose();
-            string[] lines = _read();
-            Assert.Equal(expected.Count, lines.Length);
-            Assert.True(expected.SetEquals(lines));
+            string[] written = _read();
+            Assert.Equal(expected.Count, written.Length);
+            Assert.True(expected.SetEquals(written));
         }
     }
 }
