@@ -41,5 +41,16 @@ namespace Utils.Tests
             XMLUtils.SaveToXmlFile(typeof(Sample), new Sample { Name = "short" }, _path);
             Assert.Equal("short", _load().Name);
         }
+
+        [Fact]
+        public void FailedLoadOrSaveLeavesFileFree()
+        {
+            XMLUtils.SaveToXmlFile(typeof(Sample), new Sample { Name = "ok" }, _path);
+            File.WriteAllText(_path, "<Sample><Name>broken");
+            Assert.ThrowsAny<System.Exception>(() => _load());
+            Assert.ThrowsAny<System.Exception>(() => XMLUtils.SaveToXmlFile(typeof(Sample), "not a sample", _path));
+            XMLUtils.SaveToXmlFile(typeof(Sample), new Sample { Name = "saved" }, _path);
+            Assert.Equal("saved", _load().Name);
+        }
     }
 }

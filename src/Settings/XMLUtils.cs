@@ -20,18 +20,20 @@ namespace Utils.Settings
             {
                 return null;
             }
-            FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            XmlSerializer xs = new XmlSerializer(t);
-            XmlReaderSettings readerSettings = new XmlReaderSettings();
-            // DTDs are refused and no resolver is set, so the file cannot pull in external
-            // entities or documents.
-            readerSettings.DtdProcessing = DtdProcessing.Prohibit;
-            readerSettings.XmlResolver = null;
-            XmlReader reader = XmlReader.Create(fs, readerSettings);
-            object o = xs.Deserialize(reader);
-            reader.Close();
-            fs.Close();
-            return o;
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+            {
+                XmlSerializer xs = new XmlSerializer(t);
+                XmlReaderSettings readerSettings = new XmlReaderSettings();
+                // DTDs are refused and no resolver is set, so the file cannot pull in external
+                // entities or documents.
+                readerSettings.DtdProcessing = DtdProcessing.Prohibit;
+                readerSettings.XmlResolver = null;
+                XmlReader reader = XmlReader.Create(fs, readerSettings);
+                object o = xs.Deserialize(reader);
+                reader.Close();
+                fs.Close();
+                return o;
+            }
         }
 
         /// <summary>
@@ -41,10 +43,12 @@ namespace Utils.Settings
         public static void SaveToXmlFile(Type t, object setting, string path)
         {
             FileUtils.CreateDirIfNotExists(path);
-            FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write);
-            XmlSerializer xs = new XmlSerializer(t);
-            xs.Serialize(fs, setting);
-            fs.Close();
+            using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write))
+            {
+                XmlSerializer xs = new XmlSerializer(t);
+                xs.Serialize(fs, setting);
+                fs.Close();
+            }
 
         }
     }
