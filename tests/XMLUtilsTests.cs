@@ -47,8 +47,8 @@ namespace Utils.Tests
         {
             XMLUtils.SaveToXmlFile(typeof(Sample), new Sample { Name = "ok" }, _path);
             File.WriteAllText(_path, "<Sample><Name>broken");
-            Assert.ThrowsAny<System.Exception>(() => _load());
-            Assert.ThrowsAny<System.Exception>(() => XMLUtils.SaveToXmlFile(typeof(Sample), "not a sample", _path));
+            Assert.Throws<System.InvalidOperationException>(() => _load());
+            Assert.Throws<System.InvalidOperationException>(() => XMLUtils.SaveToXmlFile(typeof(Sample), "not a sample", _path));
             XMLUtils.SaveToXmlFile(typeof(Sample), new Sample { Name = "saved" }, _path);
             Assert.Equal("saved", _load().Name);
         }
