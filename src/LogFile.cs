@@ -21,8 +21,8 @@ namespace Utils
         }
 
         /// <summary>
-        /// Called from the base constructor, before any field initializers in the derived class's
-        /// constructor body run.
+        /// Called from the base constructor: a derived class's field initializers have already run
+        /// by then, but not its constructor body.
         /// </summary>
         protected virtual void _createWriter(string fullPath, bool fgAppend, Encoding sjisEnc)
         {
