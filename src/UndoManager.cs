@@ -40,7 +40,7 @@ namespace Utils
         {
             // A no-op handler is attached so the event can be raised without a null check; Clear
             // in the constructor relies on it.
-            OnChangeUndoStatus += new ehChangeUndoStatus(() => { });
+            OnChangeUndoStatus += () => { };
             Clear();
         }
 
